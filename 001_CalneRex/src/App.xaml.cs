@@ -1,4 +1,7 @@
 using System.Windows;
+using CalneRex.Services.PipeClient;
+using CalneRex.ViewModels;
+using CalneRex.Views;
 using LormeBex;
 using Prism.Ioc;
 using Prism.Modularity;
@@ -8,6 +11,15 @@ namespace CalneRex
 {
     public partial class App : PrismApplication
     {
+        /// <summary>
+        /// ICrypto and IVxSdk come from CaltetoModule; MainView is what MainWindow navigates to.
+        /// </summary>
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.Register<IPipeClient, PipeClient>();
+            containerRegistry.RegisterForNavigation<MainView, MainViewModel>();
+        }
+
         /// <summary>
         /// The window is resolved through the container so its IRegionManager argument is injected.
         /// </summary>

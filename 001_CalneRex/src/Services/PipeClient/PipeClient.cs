@@ -3,6 +3,7 @@ using System.IO.Pipes;
 using System.Threading.Tasks;
 using NLog;
 using CalneRex.Services.PipeClient.Types;
+using Const = CalneRex.Services.PipeClient.Types.Const;
 using LormeBex.Extensions;
 using LormeBex.Global;
 using LormeBex.Messages;
