@@ -37,7 +37,7 @@ namespace LormeBex.Example
             Console.WriteLine($"Cameras: {string.Join(", ", cameras.Select(c => $"{c.Name} ({c.Id})"))}");
 
             await vxSdk.AddDefaultSituations();
-            Console.WriteLine("Default situations added");
+            Console.WriteLine("AddDefaultSituations done");
             await vxSdk.AddAssociation(new CameraAssociation { Gpf1 = gpf1, AssociatedCameras = cameras.Take(2).ToList() });
             await PrintAssociations(vxSdk);
 
@@ -45,7 +45,7 @@ namespace LormeBex.Example
             newEvent.Properties.Add(new KeyValuePair<string, string>("DoorName", $"Door {gpf1}"));
             newEvent.Properties.Add(new KeyValuePair<string, string>("DoorExtID", gpf1));
             await vxSdk.AddNewEvent(newEvent);
-            Console.WriteLine($"Event injected for door {gpf1}, operation {args[5]}");
+            Console.WriteLine($"AddNewEvent done for door {gpf1}, operation {args[5]}");
 
             await vxSdk.RemoveAssociation(gpf1);
             await PrintAssociations(vxSdk);
