@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using LormeBex.Models;
 using LormeBex.Services.Crypto;
 using LormeBex.Services.VxSdk;
 using LormeBex.Services.VxSdk.Types;
@@ -106,7 +107,7 @@ namespace LormeBex.Tests
         }
 
         [Fact]
-        public async Task StoredSettings_AreReadBackByANewVxSdk_AndNotByAnotherUser()
+        public async Task StoredSettings_AreReadBackByANewVxSdk_AndNotByAnotherUser_EvenOnTheSameVxSdk()
         {
             var vxSdk = await Login();
             var cameras = (await vxSdk.GetCameras()).ToList();
@@ -118,6 +119,9 @@ namespace LormeBex.Tests
             Assert.Equal(new[] { "cam-3" }, stored["8"].Select(c => c.Id));
 
             Assert.Empty((await (await Login("operator", "operator-pass")).GetVxSettings()).CameraAssociations);
+
+            await vxSdk.Login(new VxInfoModel { VxHost = "localhost", VxPort = 443, VxUsername = "operator", VxPassword = "operator-pass" });
+            Assert.Empty((await vxSdk.GetVxSettings()).CameraAssociations);
         }
 
         [Fact]

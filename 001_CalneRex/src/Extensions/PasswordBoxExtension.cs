@@ -1,5 +1,4 @@
-using System.Collections.Generic;
-using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -21,7 +20,10 @@ namespace CalneRex.Extensions
             new FrameworkPropertyMetadata("{39AC9421-9F98-44DB-9749-711878A0880B}",
                 FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnText));
 
-        private static List<DependencyObject> PasswordChanged = new List<DependencyObject>();
+        /// <summary>
+        /// Weak keys, so a closed box is not kept alive by this table.
+        /// </summary>
+        private static ConditionalWeakTable<DependencyObject, object> PasswordChanged = new ConditionalWeakTable<DependencyObject, object>();
 
         public static string GetText(DependencyObject obj)
         {
@@ -41,9 +43,9 @@ namespace CalneRex.Extensions
             }
 
             // Each box gets exactly one PasswordChanged handler, however often the value changes.
-            if (PasswordChanged.All(obj => obj != d))
+            if (!PasswordChanged.TryGetValue(d, out _))
             {
-                PasswordChanged.Add(d);
+                PasswordChanged.Add(d, null);
 
                 passwordBox.PasswordChanged += (s, e2) => SetText(d, passwordBox.Password);
             }

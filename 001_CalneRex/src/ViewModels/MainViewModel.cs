@@ -125,7 +125,7 @@ namespace CalneRex.ViewModels
             var str = (await _vxSdk.GetVxSettings()).CameraAssociations;
             // Each list entry has the form "Key (Count Cameras)", e.g. "Door1 (3 Cameras)" matches
             // key "Door1" with 3 cameras. With no match, FirstOrDefault yields the default pair.
-            var pair = str.FirstOrDefault(ca => association.StartsWith(ca.Key) && association.Contains(ca.Value.Count.ToString()));
+            var pair = str.FirstOrDefault(ca => association == $"{ca.Key} ({ca.Value.Count} Cameras)");
 
             if (pair.Key.IsValid())
             {
@@ -146,18 +146,20 @@ namespace CalneRex.ViewModels
                 // Runs on a worker thread so the one-minute blocking waits do not freeze the UI.
                 await Task.Run(() =>
                 {
-                    var ctl = new ServiceController("CaltetoMiddleware");
-                    var timeout = TimeSpan.FromMinutes(1);
-
-                    // Stop is only called on a service that is not already stopped.
-                    if (ctl.Status != ServiceControllerStatus.Stopped)
+                    using (var ctl = new ServiceController("CaltetoMiddleware"))
                     {
-                        ctl.Stop();
-                        ctl.WaitForStatus(ServiceControllerStatus.Stopped, timeout);
-                    } 
+                        var timeout = TimeSpan.FromMinutes(1);
 
-                    ctl.Start();
-                    ctl.WaitForStatus(ServiceControllerStatus.Running, timeout);
+                        // Stop is only called on a service that is not already stopped.
+                        if (ctl.Status != ServiceControllerStatus.Stopped)
+                        {
+                            ctl.Stop();
+                            ctl.WaitForStatus(ServiceControllerStatus.Stopped, timeout);
+                        } 
+
+                        ctl.Start();
+                        ctl.WaitForStatus(ServiceControllerStatus.Running, timeout);
+                    }
                 });
             }
             catch (Exception e)
@@ -261,6 +263,7 @@ namespace CalneRex.ViewModels
                 var response2 = await _pipe.SendAndGetMessage<VxInfoResponse>(request);
                 if (response2 == null)
                 {
+                    VxSdkState = _vxSdk.IsLoggedIn ? VxSdkState.Connected : VxSdkState.Disconnected;
                     return;
                 }
 
@@ -276,6 +279,10 @@ namespace CalneRex.ViewModels
                 {
                     VxSdkState = VxSdkState.Disconnected;
                 }
+            }
+            else
+            {
+                VxSdkState = _vxSdk.IsLoggedIn ? VxSdkState.Connected : VxSdkState.Disconnected;
             }
         }
         #endregion Set & get states

@@ -45,6 +45,7 @@ namespace LormeBex.Services.VxSdk
           break;
         default:
           Log.Error($"{r}: Unable to login to VideoXpert");
+          system.Dispose();
           system = null;
           break;
       }
@@ -59,6 +60,9 @@ namespace LormeBex.Services.VxSdk
         _system.Dispose();
         _system = null;
       }
+
+      // The cached settings belong to this session, so the next login reads its own.
+      _vxSettings = null;
 
       return Task.CompletedTask;
     }
