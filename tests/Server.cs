@@ -45,9 +45,15 @@ namespace LormeBex.Tests
         protected static async Task<IVxSdk> Login(string user = "admin", string password = "admin-pass")
         {
             var vxSdk = NewContainer().Resolve<IVxSdk>();
-            await vxSdk.Login(new VxInfoModel { VxHost = "localhost", VxPort = 443, VxUsername = user, VxPassword = password });
+            await vxSdk.Login(Details(user, password));
             return vxSdk;
         }
+
+        /// <summary>
+        /// Login details for the tests' server file.
+        /// </summary>
+        protected static VxInfoModel Details(string user, string password) =>
+            new VxInfoModel { VxHost = "localhost", VxPort = 443, VxUsername = user, VxPassword = password };
 
         protected JObject Read() => JObject.Parse(File.ReadAllText(ServerPath));
 

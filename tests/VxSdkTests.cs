@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using LormeBex.Models;
 using LormeBex.Services.Crypto;
 using LormeBex.Services.VxSdk;
 using LormeBex.Services.VxSdk.Types;
@@ -120,7 +119,7 @@ namespace LormeBex.Tests
 
             Assert.Empty((await (await Login("operator", "operator-pass")).GetVxSettings()).CameraAssociations);
 
-            await vxSdk.Login(new VxInfoModel { VxHost = "localhost", VxPort = 443, VxUsername = "operator", VxPassword = "operator-pass" });
+            await vxSdk.Login(Details("operator", "operator-pass"));
             Assert.Empty((await vxSdk.GetVxSettings()).CameraAssociations);
         }
 

@@ -125,7 +125,7 @@ namespace CalneRex.ViewModels
             var str = (await _vxSdk.GetVxSettings()).CameraAssociations;
             // Each list entry has the form "Key (Count Cameras)", e.g. "Door1 (3 Cameras)" matches
             // key "Door1" with 3 cameras. With no match, FirstOrDefault yields the default pair.
-            var pair = str.FirstOrDefault(ca => association == $"{ca.Key} ({ca.Value.Count} Cameras)");
+            var pair = str.FirstOrDefault(ca => association == AssociationText(ca));
 
             if (pair.Key.IsValid())
             {
@@ -196,8 +196,13 @@ namespace CalneRex.ViewModels
 
             var result = await _vxSdk.GetVxSettings();
 
-            Model.Associations.AddRange(result.CameraAssociations.Select(ca => $"{ca.Key} ({ca.Value.Count} Cameras)"));
+            Model.Associations.AddRange(result.CameraAssociations.Select(AssociationText));
         }
+
+        /// <summary>
+        /// The list entry for an association, which OnRemoveAssociation gets back to find it.
+        /// </summary>
+        private static string AssociationText(KeyValuePair<string, List<CameraInfo>> ca) => $"{ca.Key} ({ca.Value.Count} Cameras)";
 
         private async Task RefreshData()
         {
