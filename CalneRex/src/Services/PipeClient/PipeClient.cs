@@ -29,7 +29,7 @@ namespace CalneRex.Services.PipeClient
 
             try
             {
-                using (var pipe = new NamedPipeClientStream(".", "CaltetoMiddlewarePipe", PipeDirection.Out))
+                using (var pipe = new NamedPipeClientStream(LormeBex.Global.Const.PipeServerName, LormeBex.Global.Const.PipeName, PipeDirection.Out))
                 {
                     // Throws TimeoutException after PipeTimeoutMs, which the catch turns into a
                     // failed result.
@@ -69,7 +69,7 @@ namespace CalneRex.Services.PipeClient
 
             try
             {
-                using (var pipe = new NamedPipeClientStream(".", "CaltetoMiddlewarePipe", PipeDirection.InOut))
+                using (var pipe = new NamedPipeClientStream(LormeBex.Global.Const.PipeServerName, LormeBex.Global.Const.PipeName, PipeDirection.InOut))
                 {
                     await pipe.ConnectAsync(Const.PipeTimeoutMs);
 

@@ -499,7 +499,7 @@ namespace LormeBex.Services.VxSdk
     /// Must match the door-specific form built in AllSituations, with SituationBaseName followed by
     /// "/_{gpf1}_".
     /// </summary>
-    private static string Gpf1Fmt = "external/calteto/_{0}_";
+    private static string Gpf1Fmt = SituationBaseName + "/_{0}_";
 
     private const string SituationBaseName = "external/calteto";
     /// <summary>
