@@ -122,10 +122,10 @@ namespace CalneRex.ViewModels
         {
             IsBusy = true;
 
-            var str = (await _vxSdk.GetVxSettings()).CameraAssociations;
+            var cameraAssociations = (await _vxSdk.GetVxSettings()).CameraAssociations;
             // Each list entry has the form "Key (Count Cameras)", e.g. "Door1 (3 Cameras)" matches
             // key "Door1" with 3 cameras. With no match, FirstOrDefault yields the default pair.
-            var pair = str.FirstOrDefault(ca => association == AssociationText(ca));
+            var pair = cameraAssociations.FirstOrDefault(ca => association == AssociationText(ca));
 
             if (pair.Key.IsValid())
             {
@@ -265,15 +265,15 @@ namespace CalneRex.ViewModels
             {
                 var request = new GetVxInfoRequest();
 
-                var response2 = await _pipe.SendAndGetMessage<VxInfoResponse>(request);
-                if (response2 == null)
+                var vxInfoResponse = await _pipe.SendAndGetMessage<VxInfoResponse>(request);
+                if (vxInfoResponse == null)
                 {
                     VxSdkState = _vxSdk.IsLoggedIn ? VxSdkState.Connected : VxSdkState.Disconnected;
                     return;
                 }
 
                 // Replaces the edited details with the ones the service holds.
-                Model.VxInfo = response2.VxInfo;
+                Model.VxInfo = vxInfoResponse.VxInfo;
 
                 await _vxSdk.Login(Model.VxInfo);
                 if (_vxSdk.IsLoggedIn)

@@ -220,7 +220,7 @@ namespace LormeBex.Services.VxSdk
 
       string situationType = $"{SituationBaseName}/{situationGpf1Part}{caltetoEvent.OperationId}";
 
-      var newSerEvent = new NewEvent
+      var newEvent = new NewEvent
       {
         SituationType = situationType,
         SourceDeviceId = caltetoEvent.SourceDeviceId,
@@ -231,7 +231,7 @@ namespace LormeBex.Services.VxSdk
       Results.Value r;
       try
       {
-        r = await Task.Run(() => _system.InjectEvent(newSerEvent));
+        r = await Task.Run(() => _system.InjectEvent(newEvent));
         if (r != Results.Value.Ok)
           Log.Warn($"{r}: Unable to inject Calteto event into VX");
         else Log.Debug("Successfully injected Calteto event into VX");
@@ -262,11 +262,11 @@ namespace LormeBex.Services.VxSdk
 
       if (!int.TryParse(caltetoEvent.OperationId, out var operationId)) return null;
 
-      NewEvent nsEvent = null;
+      NewEvent mappedEvent = null;
       // The lists are checked in order and the first match wins.
       if (DoorOpeningEvents.Any(oid => oid == operationId))
       {
-        nsEvent = new NewEvent
+        mappedEvent = new NewEvent
         {
           SituationType = DoorOpenedEvent,
           SourceDeviceId = caltetoEvent.SourceDeviceId,
@@ -275,7 +275,7 @@ namespace LormeBex.Services.VxSdk
       }
       else if (AccessDeniedEvents.Any(did => did == operationId))
       {
-        nsEvent = new NewEvent
+        mappedEvent = new NewEvent
         {
           SituationType = AccessDeniedEvent,
           SourceDeviceId = caltetoEvent.SourceDeviceId,
@@ -284,7 +284,7 @@ namespace LormeBex.Services.VxSdk
       }
       else if (DoorClosingEvents.Any(cid => cid == operationId))
       {
-        nsEvent = new NewEvent
+        mappedEvent = new NewEvent
         {
           SituationType = DoorClosedEvent,
           SourceDeviceId = caltetoEvent.SourceDeviceId,
@@ -293,7 +293,7 @@ namespace LormeBex.Services.VxSdk
       }
       else if (DoorProppedEvents.Any(pid => pid == operationId))
       {
-        nsEvent = new NewEvent
+        mappedEvent = new NewEvent
         {
           SituationType = DoorProppedEvent,
           SourceDeviceId = caltetoEvent.SourceDeviceId,
@@ -302,7 +302,7 @@ namespace LormeBex.Services.VxSdk
       }
       else if (DoorForcedEvents.Any(fid => fid == operationId))
       {
-        nsEvent = new NewEvent
+        mappedEvent = new NewEvent
         {
           SituationType = DoorForcedEvent,
           SourceDeviceId = caltetoEvent.SourceDeviceId,
@@ -310,21 +310,21 @@ namespace LormeBex.Services.VxSdk
         };
       }
 
-      if (nsEvent != null)
+      if (mappedEvent != null)
       {
-        var nsProps = new List<KeyValuePair<string, string>>();
+        var mappedProperties = new List<KeyValuePair<string, string>>();
 
         // A missing key yields a default pair whose Key is null, which is why Key is tested rather
         // than the pair.
         var door = caltetoEvent.Properties.FirstOrDefault(kv => kv.Key == "DoorName");
-        if (door.Key != null) nsProps.Add(new KeyValuePair<string, string>("access_point_name", door.Value));
+        if (door.Key != null) mappedProperties.Add(new KeyValuePair<string, string>("access_point_name", door.Value));
         door = caltetoEvent.Properties.FirstOrDefault(kv => kv.Key == "DoorExtID");
-        if (door.Key != null) nsProps.Add(new KeyValuePair<string, string>("access_point_id", door.Value));
+        if (door.Key != null) mappedProperties.Add(new KeyValuePair<string, string>("access_point_id", door.Value));
 
-        nsEvent.Properties = nsProps;
+        mappedEvent.Properties = mappedProperties;
       }
 
-      return nsEvent;
+      return mappedEvent;
     }
 
     public async Task<VxUser> GetUser()
