@@ -15,7 +15,7 @@ namespace CalneRex.Controls
             DependencyProperty.Register(nameof(NormalImage),
             typeof(ImageSource),
             typeof(HoverImageButton),
-            new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+            new FrameworkPropertyMetadata(null));
         public ImageSource NormalImage
         {
             get => (ImageSource)GetValue(NormalImageProperty);
@@ -26,7 +26,7 @@ namespace CalneRex.Controls
             DependencyProperty.Register(nameof(HoverImage),
             typeof(ImageSource),
             typeof(HoverImageButton),
-            new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+            new FrameworkPropertyMetadata(null));
         public ImageSource HoverImage
         {
             get => (ImageSource)GetValue(HoverImageProperty);
@@ -37,7 +37,7 @@ namespace CalneRex.Controls
             DependencyProperty.Register(nameof(PressedImage),
             typeof(ImageSource),
             typeof(HoverImageButton),
-            new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+            new FrameworkPropertyMetadata(null));
         public ImageSource PressedImage
         {
             get => (ImageSource)GetValue(PressedImageProperty);
@@ -48,7 +48,7 @@ namespace CalneRex.Controls
             DependencyProperty.Register(nameof(DisabledImage),
             typeof(ImageSource),
             typeof(HoverImageButton),
-            new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+            new FrameworkPropertyMetadata(null));
         public ImageSource DisabledImage
         {
             get => (ImageSource)GetValue(DisabledImageProperty);

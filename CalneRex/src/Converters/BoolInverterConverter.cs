@@ -27,23 +27,17 @@ namespace CalneRex.Converters
 
             if(value is bool b2)
             {
-                b2 = !b2;
-
-                return converter.Convert(b2, targetType, null, culture);
+                return converter.Convert(!b2, targetType, null, culture);
             }
 
             // For non-bool values null and non-null are swapped. With NullToVisabilityConverter as
             // the parameter, null gives Visible and an object gives Collapsed.
             if (value == null)
             {
-                value = new object();
-                
-                return converter.Convert(value, targetType, null, culture);
+                return converter.Convert(new object(), targetType, null, culture);
             }
 
-            value = null;
-
-            return converter.Convert(value, targetType, null, culture);
+            return converter.Convert(null, targetType, null, culture);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -29,8 +29,7 @@ namespace LormeBex.Services.VxSdk.Types
         // When both parts are empty, the joined text is a single space, and the test on it decides
         // whether Name is used instead.
         var fn = FirstName + " " + LastName;
-        fn = fn.IsValid() ? fn : Name;
-        return fn;
+        return fn.IsValid() ? fn : Name;
       }
     }
   }
