@@ -10,7 +10,7 @@ namespace LormeBex.Services.VxSdk
         // Login methods
         bool IsLoggedIn { get; }
         /// <summary>
-        /// Login presumably sets IsLoggedIn; call it before the other methods.
+        /// Login sets IsLoggedIn when it succeeds; call it before the other methods.
         /// </summary>
         Task Login(VxInfoModel vxInfo);
         Task Logout();
